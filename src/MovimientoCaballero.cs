@@ -154,9 +154,8 @@ public class MovimientoCaballero : MonoBehaviour
 
         if (Col.gameObject.tag == "Monedas")
         {
-            // Coins add a life rather than to Monedas, so the coin counter text never changes.
             rigi.AddForce(Empuje);
-            Vidas = Vidas + 1;
+            Monedas = Monedas + 1;
             ContadorMonedas.text = "MONEDAS: " + Monedas;
         }
         if (Col.gameObject.tag == "Lava")
