@@ -48,10 +48,10 @@ public class Object
         g.components.Clear();
         foreach (var c in o.components)
         {
-            var copia = (Component)c.MemberwiseClone();
-            copia.gameObject = g;
-            g.components.Add(copia);
-            if (copia is Transform t)
+            var copy = (Component)c.MemberwiseClone();
+            copy.gameObject = g;
+            g.components.Add(copy);
+            if (copy is Transform t)
             {
                 g.transform = t;
             }
