@@ -2,8 +2,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine;
 
 /// <summary>
-/// Knight controller: movement, sword throws, single and double jump, lives and pickups. All input
-/// is polled in FixedUpdate.
+/// Knight controller: movement, sword throws, single and double jump, lives and pickups. Presses
+/// are caught in Update and used in FixedUpdate.
 /// </summary>
 public class MovimientoCaballero : MonoBehaviour
 {
@@ -36,7 +36,14 @@ public class MovimientoCaballero : MonoBehaviour
     public TextMesh ContadorVidas;
     public TextMesh ContadorMonedas;
     private int Monedas;
+    private bool lanzar, soltar, saltar;
 
+    void Update()
+    {
+        lanzar |= Input.GetButtonDown("Fire1");
+        soltar |= Input.GetButtonUp("Fire1");
+        saltar |= Input.GetButtonDown("Jump");
+    }
 
     void Start()
     {
@@ -54,10 +61,9 @@ public class MovimientoCaballero : MonoBehaviour
             dobleSalto = false;
         }
 
-        // Button-down polled in FixedUpdate can miss or repeat presses depending on how physics
-        // steps line up with frames.
-        if (Input.GetButtonDown("Fire1") == true)
+        if (lanzar == true)
         {
+            lanzar = false;
             anim.SetBool("Atk", true);
             Rigidbody2D newBullet = Instantiate(Espada, LanzaEspada.position, LanzaEspada.rotation);
             if (Derecha == true)
@@ -72,8 +78,9 @@ public class MovimientoCaballero : MonoBehaviour
             }
         }
 
-        else if (Input.GetButtonUp("Fire1") == true) 
+        else if (soltar == true) 
         {
+            soltar = false;
             anim.SetBool("Atk", false);
         }
 
@@ -107,9 +114,7 @@ public class MovimientoCaballero : MonoBehaviour
         // only on a jump taken in the air.
         if (enSuelo || !dobleSalto)
         {
-            // The jump repeats every physics step while the axis is held, resetting vertical speed
-            // each time.
-            if (Input.GetAxis("Jump") > 0.01f)
+            if (saltar)
             {
                 rigi.velocity = new Vector2(rigi.velocity.x, yFuerzaSalto);
                 GetComponent<AudioSource>().Play();
@@ -128,6 +133,7 @@ public class MovimientoCaballero : MonoBehaviour
                 }
             }
         }
+        saltar = false;
 
         // Lava takes 3 at once, so any life count of 3 or less ends the game immediately.
         if(Vidas <= 0)

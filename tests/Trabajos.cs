@@ -62,8 +62,8 @@ public class Trabajos
     [Fact]
     public void SaltoYDobleSalto()
     {
-        var lineas = Correr("clic Nivel1", "", "Jump", "Jump", "Jump", "150", "Jump");
-        Assert.Equal("..S.S...S.", string.Concat(lineas.Select(l => l == "sound salto" ? 'S' : '.')));
+        var lineas = Correr("clic Nivel1", "", "3 Jump", "", "Jump", "", "Jump", "150", "Jump", "1");
+        Assert.Equal("..S...S....S.", string.Concat(lineas.Select(l => l == "sound salto" ? 'S' : '.')));
         Assert.True(Objeto("Caballero").transform.position.y > 1);
     }
 
@@ -72,7 +72,7 @@ public class Trabajos
     [InlineData(-15, "Horizontal=-1", "Fire1")]
     public void LanzarEspada(float x, params string[] lineas)
     {
-        Correr(new[] { "clic Nivel1" }.Concat(lineas).ToArray());
+        Correr(new[] { "clic Nivel1" }.Concat(lineas).Append("1").ToArray());
         var velocidad = Objeto("Espada").GetComponent<Rigidbody2D>().velocity;
         Assert.Equal(x, velocidad.x);
         Assert.Equal(5 - 9.81f * Time.fixedDeltaTime, velocidad.y, 4);
