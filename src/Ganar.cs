@@ -19,11 +19,6 @@ public class Ganar : MonoBehaviour
 
     void Update()
     {
-        if (!juegoGanado)
-        {
-            float tiempoTranscurrido = Time.time - tiempoInicial;
-            float tiempoRestante = tiempoMaximo - tiempoTranscurrido;
-        }
         // The shown time counts up from the start; tiempoMaximo is not applied to it.
         if (juegoGanado == false)
         {
