@@ -19,10 +19,9 @@ public class MovimientoDragon : MonoBehaviour
 
     void Update()
     {
-        Vector2 movement = new Vector2(VelDragon, 0);
         // Velocity is overwritten every frame, so EmpujeDragon forces are largely cancelled
         // straight away.
-        rigi.velocity = movement;
+        rigi.velocity = new Vector2(VelDragon, 0);
         anim.SetBool("Moverse", true);
         if(VidaDragon <= 0)
         {
